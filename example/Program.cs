@@ -1,4 +1,4 @@
-// Plays YAPYAP with the plugin, doing what BepInEx and the game do: each line typed is one frame (see README).
+// Plays YAPYAP with the plugin as BepInEx and the game would, a frame a line typed (see README).
 using System;
 using Photon.Voice.Unity;
 using UnityEngine;
@@ -15,14 +15,14 @@ Time.deltaTime = 0.5f;
 while (Console.ReadLine() is string line)
 {
     InputManager.Instance.IsInputLocked = line.StartsWith('/');
-    Frame(line.TrimStart('/'));
+    Enum.TryParse(line.TrimStart('/'), true, out Keyboard.current.pressed);
+    Frame();
 }
 GameObject.Destroy(plugin);
-Frame("");
+Frame();
 
-void Frame(string keyName)
+void Frame()
 {
-    Keyboard.current.pressed = Enum.TryParse(keyName, true, out Key key) ? key : Key.None;
     GameObject.Find(plugin.name)?.SendMessage("Update");
     game.SendMessage("Update");
     var icon = GameObject.Find("MicIcon")?.GetComponent<UnityEngine.UI.Image>();

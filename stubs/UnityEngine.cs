@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, its UI and its Input System: objects, components and the keyboard; nothing is drawn.
+// Stand-in for the Unity engine, its UI and its Input System; nothing is drawn.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public static void DontDestroyOnLoad(Object target) { }
 
-        // Runs OnDestroy of the object's components and takes it and its children out of the scene.
+        // Runs OnDestroy and takes the object and its children out of the scene.
         public static void Destroy(Object obj)
         {
             if (obj is not GameObject gameObject || !GameObject.Scene.Remove(gameObject)) return;

@@ -8,11 +8,7 @@ namespace Photon.Voice.Unity
 
 namespace YAPYAP
 {
-    public class InputManager : MonoBehaviour
-    {
-        public static InputManager Instance;
-        public bool IsInputLocked;
-    }
+    public class InputManager : MonoBehaviour { public static InputManager Instance; public bool IsInputLocked; }
     public class VoiceManager : MonoBehaviour
     {
         public Photon.Voice.Unity.Recorder PrimaryRecorder;
