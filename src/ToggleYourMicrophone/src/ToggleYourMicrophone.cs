@@ -31,12 +31,12 @@ private void Awake()
         _harmony.PatchAll(typeof(ToggleYourMicrophone).Assembly);
 
         // 3. Load the picture using Reflection
-        LoadMouseTexture();
+        LoadMicTexture();
         
         Logger.LogInfo($"[ToggleYourMicrophone] MOD Loaded. Key: {_configToggleKey.Value}");
     }
 
-    private void LoadMouseTexture()
+    private void LoadMicTexture()
     {
         // Path: BepInEx/plugins/micpicture/mic.png
         string path = System.IO.Path.Combine(BepInEx.Paths.PluginPath, "micpicture", "mic.png");
