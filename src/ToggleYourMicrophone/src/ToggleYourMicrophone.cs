@@ -23,14 +23,14 @@ public sealed class ToggleYourMicrophone : BaseUnityPlugin
 
 private void Awake()
     {
-        // 1. Setup Config
+        // Setup Config
         _configToggleKey = Config.Bind("General", "ToggleKey", Key.M, "The key used to toggle the microphone.");
         
-        // 2. Patch
+        // Patch
         _harmony = new Harmony("yapyapmods.com.toggleyourmicrophone");
         _harmony.PatchAll(typeof(ToggleYourMicrophone).Assembly);
 
-        // 3. Load the picture using Reflection
+        // Load the picture using Reflection
         LoadMicTexture();
         
         Logger.LogInfo($"[ToggleYourMicrophone] MOD Loaded. Key: {_configToggleKey.Value}");
